@@ -28,10 +28,11 @@ public class GameTests {
 		Run(1);
 	}
 
-	// Touches down at x on the ground line at that speed and sink, then waits out the five seconds.
-	static int Land(float x, float speed, float sink) {
+	// Touches down at x on the ground line at that speed, sink and nose angle, then waits out the five seconds.
+	static int Land(float x, float speed, float sink, float angle = 0) {
 		Play();
 		plane.transform.position = new Vector3(x, 0, 0);
+		plane.transform.eulerAngles = new Vector3(0, 0, angle);
 		body.velocity = new Vector3(speed, -sink, 0);
 		Run(260);
 		return PlayerPrefs.GetInt("score");
@@ -91,6 +92,9 @@ public class GameTests {
 		int hard = Land(0, 20, 0.5f);
 		Assert.Equal("score", Program.sceneName);
 		Assert.True(Land(0, 20, 0.1f) > hard);
+		int noseDown = Land(0, 20, 0.1f, -2);
+		Assert.Equal("score", Program.sceneName);
+		Assert.True(noseDown < Land(0, 20, 0.1f));
 		Assert.True(Shows($"You got {PlayerPrefs.GetInt("score")} points!"));
 		Click("Play again");
 		Assert.Equal("game", Program.sceneName);

@@ -124,8 +124,11 @@ public class Plane : MonoBehaviour {
 		collisionMagnitudeX = collision.relativeVelocity.x;
 		landingTime = Time.time;
 		landingAngle = transform.eulerAngles.z;
+		if(landingAngle > 180) {
+			landingAngle -= 360;
+		}
 		canThrottle = false;
-		if (collisionMagnitudeY >= maxLandingSpeedY || collisionMagnitudeX < -maxLandingSpeedX || landingAngle > maxLandingAngle) {
+		if (collisionMagnitudeY >= maxLandingSpeedY || collisionMagnitudeX < -maxLandingSpeedX || Mathf.Abs(landingAngle) > maxLandingAngle) {
 			PlayerPrefs.SetInt("landingFail", 1); // You landed too hard.
 			Application.LoadLevel("fail");
 		}
