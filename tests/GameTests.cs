@@ -91,10 +91,10 @@ public class GameTests {
 	public void SoftLandingScoresMoreTheSofterItIs() {
 		int hard = Land(0, 20, 0.5f);
 		Assert.Equal("score", Program.sceneName);
-		Assert.True(Land(0, 20, 0.1f) > hard);
-		int noseDown = Land(0, 20, 0.1f, -2);
+		int soft = Land(0, 20, 0.1f);
+		Assert.True(soft > hard);
+		Assert.True(Land(0, 20, 0.1f, -2) < soft);
 		Assert.Equal("score", Program.sceneName);
-		Assert.True(noseDown < Land(0, 20, 0.1f));
 		Assert.True(Shows($"You got {PlayerPrefs.GetInt("score")} points!"));
 		Click("Play again");
 		Assert.Equal("game", Program.sceneName);
