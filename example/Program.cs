@@ -42,7 +42,7 @@ public static class Program {
 	}
 
 	public static void Frame() {
-		Time.time += Rigidbody.step;
+		Time.time += Time.fixedDeltaTime;
 		GUI.drawn.Clear();
 		foreach(GameObject o in scene) o.SendMessage("FixedUpdate");
 		foreach(GameObject o in scene) o.GetComponent<Rigidbody>()?.Step();

@@ -73,19 +73,18 @@ namespace UnityEngine {
 	}
 
 	public class Rigidbody : Component {
-		public const float step = 0.02f;
 		public Vector3 velocity;
 		public float drag, mass = 1, angularVelocity;
 		bool grounded;
 		public void AddForce(float x, float y, float z, ForceMode mode) => velocity += new Vector3(x, y, z) * (1 / mass);
 		public void AddForceAtPosition(Vector3 force, Vector3 position, ForceMode mode) => AddForce(force.x, force.y, force.z, mode);
-		public void AddTorque(float x, float y, float z) => angularVelocity += z * step / mass;
+		public void AddTorque(float x, float y, float z) => angularVelocity += z * Time.fixedDeltaTime / mass;
 		// One physics step in the x-y plane; the ground is the line y = 0.
 		public void Step() {
-			velocity.y -= 9.81f * step;
-			velocity = velocity * (1 - drag * step);
-			transform.position += velocity * step;
-			transform.eulerAngles.z = ((transform.eulerAngles.z + angularVelocity * step * 180 / (float)Math.PI) % 360 + 360) % 360;
+			velocity.y -= 9.81f * Time.fixedDeltaTime;
+			velocity = velocity * (1 - drag * Time.fixedDeltaTime);
+			transform.position += velocity * Time.fixedDeltaTime;
+			transform.eulerAngles.z = ((transform.eulerAngles.z + angularVelocity * Time.fixedDeltaTime * 180 / (float)Math.PI) % 360 + 360) % 360;
 			if(transform.position.y > 0) {
 				grounded = false;
 				return;
@@ -123,7 +122,7 @@ namespace UnityEngine {
 	}
 
 	public static class Time {
-		public static float time;
+		public static float time, fixedDeltaTime = 0.02f;
 	}
 
 	public static class Mathf {
